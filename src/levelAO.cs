@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class levelAO : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

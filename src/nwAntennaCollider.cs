@@ -1,0 +1,94 @@
+using UnityEngine;
+
+public class nwAntennaCollider : MonoBehaviour
+{
+	[System.NonSerialized]
+	public GameObject antennaEnd;
+
+	[System.NonSerialized]
+	public GameObject antennaRoot;
+
+	[System.NonSerialized]
+	public bool isUnder;
+
+	[System.NonSerialized]
+	public nwCharacter charScript;
+
+	private LayerMask defMask = 1;
+
+	private Vector3 currentAngle = Vector3.zero;
+
+	private nwMAIN mainScript;
+
+	private float timeSet;
+
+	private float timeSetU;
+
+	private RaycastHit RC;
+
+	private float ang;
+
+	private bool doStuff;
+
+	private void Awake()
+	{
+		antennaRoot = GameObject.Find("Antenna1");
+		antennaEnd = GameObject.Find("Antenna_E");
+		mainScript = GameObject.Find("_MAIN SCRIPT").GetComponent(typeof(nwMAIN)) as nwMAIN;
+		base.transform.gameObject.layer = 8;
+	}
+
+	public void checkIfUnder()
+	{
+		// Casts a 0.3 sphere upward from half a unit below the antenna root, up to 0.5 units, to
+		// detect something overhead.
+		if (Physics.SphereCast(antennaRoot.transform.position - Vector3.up / 2f, 0.3f, Vector3.up, out RC, 0.5f, defMask))
+		{
+			// Times are reset only when the state changes, so calling every frame does not keep
+			// restarting the 3-second window.
+			if (isUnder)
+			{
+				return;
+			}
+			ang = antennaRoot.transform.localEulerAngles.y;
+			isUnder = true;
+		}
+		else
+		{
+			if (!isUnder)
+			{
+				return;
+			}
+			isUnder = false;
+			timeSetU = Time.time;
+		}
+		timeSet = Time.time;
+	}
+
+	private void LateUpdate()
+	{
+		// Removes itself once the level ends or any needed reference is missing, so it never
+		// touches destroyed objects.
+		if (mainScript.LEVEL_FINISHED || charScript == null || charScript.antennaAnim == null || antennaRoot == null)
+		{
+			Object.Destroy(this);
+		}
+		else if (Time.time - timeSet < 3f)
+		{
+			if (isUnder)
+			{
+				// While blocked, the yaw is eased toward -70 degrees to fold the antenna down.
+				ang = Mathf.LerpAngle(ang, -70f, Time.deltaTime * 21f);
+			}
+			else
+			{
+				currentAngle = antennaRoot.transform.localEulerAngles;
+				// After release, the character's antennaAnim curve, scaled by 65 degrees, gives
+				// the rebound.
+				ang = Mathf.LerpAngle(ang, antennaRoot.transform.localEulerAngles.y + charScript.antennaAnim.Evaluate(Time.time - timeSetU) * 65f, Time.deltaTime * 25f);
+			}
+			currentAngle.y = ang;
+			antennaRoot.transform.localEulerAngles = currentAngle;
+		}
+	}
+}
