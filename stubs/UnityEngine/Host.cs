@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
+		private static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
 		private static readonly List<Object> destroyQueue = new List<Object>();
 		private static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
 		private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
@@ -75,6 +76,7 @@ namespace UnityEngine
 			objects.Clear();
 			routines.Clear();
 			invokes.Clear();
+			later.Clear();
 			destroyQueue.Clear();
 			deferred.Clear();
 			building = 0;
@@ -135,6 +137,10 @@ namespace UnityEngine
 					Send(i.owner, i.methodName);
 				}
 			}
+			foreach (KeyValuePair<float, Action> due in later.Where(l => l.Key <= realTime + epsilon).ToList()) {
+				later.Remove(due);
+				due.Value();
+			}
 			foreach (MonoBehaviour mb in scripts) {
 				if (mb.live && mb.started) {
 					Send(mb, "LateUpdate");
@@ -191,6 +197,12 @@ namespace UnityEngine
 			GameObject player = GameObject.FindWithTag("Player");
 			target.SendMessage("OnTriggerEnter", player.GetComponent(typeof(Collider)), SendMessageOptions.DontRequireReceiver);
 			Frame();
+		}
+
+		/// <summary>For the stand-ins of outside services: runs the action that many real seconds later.</summary>
+		internal static void After(float seconds, Action action)
+		{
+			later.Add(new KeyValuePair<float, Action>(realTime + seconds, action));
 		}
 
 		internal static GameObject Build(Func<GameObject> make)

@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISprite: a plain widget.
+public class UISprite : UIWidget
+{
+}
