@@ -171,6 +171,7 @@ public class GAMEMANAGER : MonoBehaviour
         // galaxy_history is an '&'-separated list of level names; the next level is the entry
         // after the current one. Example: "A&B&C" played from B loads C, played from C loads MAIN.
         string[] portions = gh.Split('&');
+        string previewLimit = level_to_load;
         level_to_load = null;
 
         for (int i = 0; i < portions.Length; i++)
@@ -191,8 +192,8 @@ public class GAMEMANAGER : MonoBehaviour
         }
 
 
-        //handle null level to load (error state);
-        if (level_to_load == string.Empty || level_to_load == null)
+        //handle null level to load (error state); also holds the preview limit ("MAIN") set in nextLevel;
+        if (level_to_load == string.Empty || level_to_load == null || previewLimit == "MAIN")
         {
             level_to_load = "MAIN";
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class gameINFO : MonoBehaviour
 {
-    public enum paymentModel { PREMIUM, FREEMIUM } 
+    public enum paymentModel { PREMIUM, FREEMIUM, UP_FRONT = PREMIUM } 
     public enum targetPlatform { GOOGLE, IOS, AMAZON }
 
     public paymentModel payModel;

@@ -17,7 +17,7 @@ public class nwAlign : MonoBehaviour
 		{
 			// Moves toward the centre by xOffset as a fraction of the anchor's x, whatever its
 			// sign; anchor x -400 with offset 0.1 gives -360.
-			localPosition.x = alignBy.transform.localPosition.x - alignBy.transform.localPosition.x * xOffset * Mathf.Sign(alignBy.transform.localPosition.x);
+			localPosition.x = alignBy.transform.localPosition.x - alignBy.transform.localPosition.x * xOffset;
 		}
 		base.transform.localPosition = localPosition;
 		// One-shot placement; the component removes itself after the first frame.

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class popChar : MonoBehaviour
+{
+	public void SHOW()
+	{
+		gameObject.SetActive(true);
+		(GetComponent(typeof(Animation)) as Animation).Play();
+	}
+}

@@ -1,0 +1,4 @@
+public class testDROID
+{
+	public static bool testingEnabled = false;
+}
