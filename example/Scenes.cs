@@ -248,6 +248,9 @@ public static class Scenes
 		DebugToggle("EMPTY_STARS", options.emptyStarGroup, options, "EMPTY_STARUI");
 		DebugToggle("NO_EMPTY_STARS", options.emptyStarGroup, options, "EMPTY_STARUI");
 		options.toggleObjs = new GameObject[] { DebugToggle("HIDESTARUI", panel, options, null), DebugToggle("SHOWTIMER", panel, options, null) };
+		Localization localization = Add<Localization>(Obj("Localization", panel));
+		localization.languages = new TextAsset[] { new TextAsset { name = "English" }, new TextAsset { name = "Deutsch" } };
+		localization.currentLanguage = "English";
 		GameObject mode = Obj("gameMode", panel);
 		Add<UIPopupList>(mode).items.AddRange(new string[] { "NORMAL", "RELAXED" });
 		Add<nwDebugGameMode>(mode);
@@ -477,8 +480,7 @@ public static class Scenes
 		Add<AudioSource>(Obj("music"));
 		GameObject introScene = Obj("introScene");
 		GameObject portal = Obj("portal", introScene);
-		portal.transform.position = new Vector3(0f, 3f, 0f);
-		introScript script = Add<introScript>(Obj("introScript", introScene));
+		introScript script = Add<introScript>(Obj("introScript"));
 		Add<AudioSource>(script.gameObject);
 		script.charScript = character;
 		script.attachForm = portal.transform;

@@ -268,6 +268,12 @@ public class JobTests
 		Assert.Null(GameObject.Find("emptyStarGroup"));
 		Play.Tap("toggle_HIDESTARUI");
 		Assert.Equal(0, PlayerPrefs.GetInt("HIDESTARUI", -1));
+		UIPopupList mode = Play.Get<UIPopupList>("gameMode");
+		Assert.Equal("English,Deutsch", string.Join(",", mode.items));
+		List<string> logs = new List<string>();
+		Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+		mode.value = "Deutsch";
+		Assert.Equal(new[] { "Deutsch" }, logs);
 		Play.Tap("DELETE_PREFS");
 		Assert.False(PlayerPrefs.HasKey("LIVES_MODE"));
 		Host.Run(0.5f);

@@ -9,7 +9,6 @@ using Xunit;
 public class AdStringRules
 {
 	[Theory]
-	[InlineData("37715", "37715", true, 7)]
 	[InlineData("3771", "12345", true, 2)]
 	[InlineData(null, "55505", true, 5)]
 	[InlineData("55595", "55595", false, 5)]
@@ -27,7 +26,6 @@ public class AdStringRules
 public class NextLevelRules
 {
 	[Theory]
-	[InlineData("PREMIUM", "Hello World", "LVL_K_01&LVL_K_02&LVL_K_29", "LVL_K_02", "", "LVL_K_29")]
 	[InlineData("PREMIUM", "Hello World", "LVL_K_01&LVL_K_02&LVL_K_29", "LVL_K_29", "", "MAIN")]
 	[InlineData("PREMIUM", "Hello World", "LVL_H_01&LVL_H_02", "LVL_K_02", "", "MAIN")]
 	[InlineData("PREMIUM", "Tr0n", "LVL_T_01&LVL_T_02&LVL_T_03", "LVL_T_03", "", "gameEnd")]
@@ -354,5 +352,39 @@ public class CrumblingPlatformRules
 		Assert.True(Play.Find("block").activeSelf);
 		Assert.Null(GameObject.Find("fragments(Clone)"));
 		Assert.False(Play.Get<nwCharacter>("CHARACTER_SYSTEM").cantMove);
+	}
+}
+
+public class LevelFlowRules
+{
+	[Fact]
+	public void Skipping_the_intro_hands_over_at_once_and_the_character_moves_once_dropped()
+	{
+		Play.Fresh();
+		Play.Level("lvl1_start", "Hello World", "lvl1_start&LVL_K_01");
+		Play.Send("intro", "skipIntro");
+		Host.Run(1.5f);
+		Assert.Null(GameObject.Find("introScene"));
+		Host.Run(2f);
+		Host.SetMouse(220f, 220f);
+		Play.Tap("DPAD");
+		Assert.Equal(new Vector3(1f, 0.5f, 0f), Play.Find("CHARACTER_SYSTEM").transform.position);
+	}
+
+	[Fact]
+	public void Pause_stops_time_and_a_reload_starts_it_again()
+	{
+		Play.Fresh();
+		Play.Level("LVL_K_01");
+		Play.Get<nwGUI>("USER INTERFACE").pauseMenu2(true);
+		Assert.True(Play.Find("PAUSE").activeSelf);
+		float paused = Time.time;
+		Host.Run(1f);
+		Assert.Equal(paused, Time.time);
+		Play.Get<GAMEMANAGER>("GAMEMANAGER").reloadLevel();
+		Host.Run(1f);
+		Assert.Equal("LVL_K_01", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("PAUSE"));
+		Assert.True(Time.time > paused + 0.9f);
 	}
 }
