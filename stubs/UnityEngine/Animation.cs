@@ -71,10 +71,5 @@ namespace UnityEngine
 		{
 			isPlaying = true;
 		}
-
-		public void Stop()
-		{
-			isPlaying = false;
-		}
 	}
 }

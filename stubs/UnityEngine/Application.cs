@@ -107,10 +107,6 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad {
 			get { return Host.time - Host.levelLoadTime; }
 		}
-
-		public static int frameCount {
-			get { return Host.frameCount; }
-		}
 	}
 
 	public static class Debug
@@ -158,15 +154,12 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public enum KeyCode
 	{
 		None,
-		Escape,
-		Space,
-		Return
+		Escape
 	}
 
 	public static class Input

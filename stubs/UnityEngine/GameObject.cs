@@ -82,7 +82,7 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
-		public Component[] GetComponents(Type type)
+		internal Component[] GetComponents(Type type)
 		{
 			return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 		}
@@ -100,11 +100,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			return Hierarchy().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents(type)).ToArray();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentsInChildren(type).FirstOrDefault();
 		}
 
 		/// <summary>The first object in the active hierarchy with that name.</summary>
@@ -251,11 +246,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return gameObject.GetComponentInChildren(type);
 		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)

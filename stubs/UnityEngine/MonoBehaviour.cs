@@ -31,11 +31,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopAllCoroutines()
-		{
-			Host.StopRoutines(this);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Host.invokes.Add(new Host.PendingInvoke { owner = this, methodName = methodName, due = Time.time + time });
@@ -49,11 +44,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			Host.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Host.invokes.Any(i => i.owner == this && i.methodName == methodName);
 		}
 
 		public static void print(object message)
@@ -98,9 +88,5 @@ namespace UnityEngine
 		internal int sceneIndex;
 		public bool allowSceneActivation = true;
 		public bool isDone { get; internal set; }
-
-		public float progress {
-			get { return isDone ? 1f : 0.9f; }
-		}
 	}
 }

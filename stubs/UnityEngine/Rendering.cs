@@ -46,7 +46,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureWrapMode wrapMode;
-		internal byte[] data;
 
 		public Texture2D(int width, int height, TextureFormat format = TextureFormat.ARGB32, bool mipmap = true)
 		{

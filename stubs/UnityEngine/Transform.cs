@@ -18,11 +18,6 @@ namespace UnityEngine
 			set { localPosition = parentField == null ? value : value - parentField.position; }
 		}
 
-		public Vector3 eulerAngles {
-			get { return localEulerAngles; }
-			set { localEulerAngles = value; }
-		}
-
 		/// <summary>Setting the parent keeps the world position.</summary>
 		public Transform parent {
 			get { return parentField; }
@@ -65,11 +60,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
-		}
-
-		public Transform Find(string name)
-		{
-			return children.Find(c => c.name == name);
 		}
 
 		public Vector3 InverseTransformDirection(Vector3 direction)

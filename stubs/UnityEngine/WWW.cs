@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		private readonly Task request;
@@ -68,19 +68,14 @@ namespace UnityEngine
 			get { return isDone ? bytesField : new byte[0]; }
 		}
 
-		/// <summary>Takes the PNG's size from its header; the pixels are kept, not decoded.</summary>
+		/// <summary>Takes the PNG's size from its header; nothing is drawn, so the pixels aren't decoded.</summary>
 		public void LoadImageIntoTexture(Texture2D texture)
 		{
 			byte[] png = bytes;
 			if (png.Length >= 24 && png[1] == 'P' && png[2] == 'N' && png[3] == 'G') {
 				texture.width = (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19];
 				texture.height = (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23];
-				texture.data = png;
 			}
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 
