@@ -41,6 +41,14 @@ public static class Play
 		Host.Run(2f);
 	}
 
+	/// <summary>Int prefs written as "key=value key=value".</summary>
+	public static void SetInts(string prefs)
+	{
+		foreach (string pref in prefs.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+			PlayerPrefs.SetInt(pref.Split('=')[0], int.Parse(pref.Split('=')[1]));
+		}
+	}
+
 	/// <summary>Straight into a level, the way the menu leaves the prefs.</summary>
 	public static void Level(string scene, string galaxy = "Hello World", string history = "LVL_K_01&LVL_K_02&LVL_K_29")
 	{

@@ -142,11 +142,7 @@ public class MenuStartRules
 	{
 		string adString = prefs.StartsWith("adString=") ? prefs.Substring(9, 5) : "55505";
 		using (Server server = new Server(path => Server.Bytes(adString))) {
-			Play.Start((gameINFO.paymentModel)Enum.Parse(typeof(gameINFO.paymentModel), model), () => {
-				foreach (string pref in prefs.Split(' ').Where(p => !p.StartsWith("adString="))) {
-					PlayerPrefs.SetInt(pref.Split('=')[0], int.Parse(pref.Split('=')[1]));
-				}
-			});
+			Play.Start((gameINFO.paymentModel)Enum.Parse(typeof(gameINFO.paymentModel), model), () => Play.SetInts(string.Join(" ", prefs.Split(' ').Where(p => !p.StartsWith("adString=")))));
 		}
 		Assert.Equal(states, string.Join(" ", Play.Menu.galaxyManager.galaxies.Select(g => g.galaxyState)));
 	}
@@ -188,11 +184,7 @@ public class VideoUnlockRules
 	[InlineData("FREEMIUM", "LVL_K_29_stars=1 crashed=11", "", false)]
 	public void Options_stay_shut_with_the_reason_when_no_unlock_is_offered(string model, string prefs, string reason, bool button)
 	{
-		Play.Start((gameINFO.paymentModel)Enum.Parse(typeof(gameINFO.paymentModel), model), () => {
-			foreach (string pref in prefs.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
-				PlayerPrefs.SetInt(pref.Split('=')[0], int.Parse(pref.Split('=')[1]));
-			}
-		});
+		Play.Start((gameINFO.paymentModel)Enum.Parse(typeof(gameINFO.paymentModel), model), () => Play.SetInts(prefs));
 		Play.Tap("Hello World");
 		Play.Send("MENU", "SHOW_OPTIONS");
 		Assert.Null(GameObject.Find("OPTIONS"));
