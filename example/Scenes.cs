@@ -11,15 +11,17 @@ public static class Scenes
 	static readonly galaxyThemeManager.galaxyTheme[] galaxyThemes = { galaxyThemeManager.galaxyTheme.HELLOWORLD, galaxyThemeManager.galaxyTheme.HIGHGROUNDS, galaxyThemeManager.galaxyTheme.EARTH, galaxyThemeManager.galaxyTheme.CORE, galaxyThemeManager.galaxyTheme.TRON };
 	static readonly Galaxy.GALAXY_STATE[] initialStates = { Galaxy.GALAXY_STATE.AVAILABLE, Galaxy.GALAXY_STATE.LOCKED, Galaxy.GALAXY_STATE.LOCKED, Galaxy.GALAXY_STATE.STORE_ITEM, Galaxy.GALAXY_STATE.STORE_ITEM };
 	static gameINFO.paymentModel payModel;
+	static readonly Dictionary<string, int> galaxyOfScene = new Dictionary<string, int>();
 
 	/// <summary>Registers the scenes in build order: boot, MAIN, the levels, gameEnd.</summary>
 	public static void Register(gameINFO.paymentModel model)
 	{
 		payModel = model;
 		List<string> names = new List<string> { "boot", "MAIN" };
-		foreach (string levels in levelStrings) {
-			foreach (string id in levels.Split(',')) {
+		for (int i = 0; i < levelStrings.Length; i++) {
+			foreach (string id in levelStrings[i].Split(',')) {
 				names.Add(SceneOf(id.Trim()));
+				galaxyOfScene[SceneOf(id.Trim())] = i;
 			}
 		}
 		names.Add("gameEnd");
@@ -272,16 +274,10 @@ public static class Scenes
 
 	static void BuildLevel(string scene)
 	{
-		int galaxyIndex = 0;
-		for (int i = 0; i < 5; i++) {
-			if (levelStrings[i].Replace("S_00", "lvl1_start").Contains(scene.Replace("LVL_", string.Empty))) {
-				galaxyIndex = i;
-			}
-		}
 		bool intro = scene == "lvl1_start";
 		Add<GAMEMANAGER>(Obj("GAMEMANAGER"));
 		nwMAIN main = Add<nwMAIN>(Obj("_MAIN SCRIPT"));
-		main.currentTheme = galaxyThemes[galaxyIndex];
+		main.currentTheme = galaxyThemes[galaxyOfScene[scene]];
 
 		GameObject level = Obj("LEVEL");
 		main.levelContainer = Obj("LEVEL MAIN", level);
