@@ -75,12 +75,14 @@ public static class Program
 		action(go);
 	}
 
-	/// <summary>The scene's name, then every active label as name: text.</summary>
+	/// <summary>The scene's name, then every active label that isn't faded out as name: text.</summary>
 	static void PrintScreen()
 	{
 		Console.WriteLine("[" + Application.loadedLevelName + "]");
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) {
-			Console.WriteLine("  " + label.name + ": " + label.text);
+			if (label.alpha > 0f) {
+				Console.WriteLine("  " + label.name + ": " + label.text);
+			}
 		}
 		GameObject player = GameObject.FindWithTag("Player");
 		if (player != null) {

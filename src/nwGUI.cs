@@ -12,6 +12,15 @@ public class nwGUI : MonoBehaviour
 	public nwRotationHighlighter rotationHighlighter;
 	public GAMEMANAGER gameManager;
 
+	private void Update()
+	{
+		// Play time since the intro ended (introEnd sets timeSubtract), shown when SHOWTIMER is on.
+		ingameTimer.text = ((int)(Time.timeSinceLevelLoad - timeSubtract)).ToString();
+		if (PlayerPrefs.GetInt("SHOWTIMER", 0) == 1) {
+			ingameTimer.alpha = 1f;
+		}
+	}
+
 	public void pauseMenu2(bool pause)
 	{
 		pausePanel.gameObject.SetActive(pause);

@@ -39,6 +39,10 @@ public class nwMAIN : MonoBehaviour
 
 		string level = Application.loadedLevelName;
 		PlayerPrefs.SetInt(level + "_stars", Mathf.Max(PlayerPrefs.GetInt(level + "_stars", 0), starsCollected));
+		// MENU.LOAD_LEVEL plays the level S_00 as the scene lvl1_start; the menu reads the level's key.
+		if (level == "lvl1_start") {
+			PlayerPrefs.SetInt("LVL_S_00_stars", PlayerPrefs.GetInt(level + "_stars"));
+		}
 
 		nwGUI guiScript = GameObject.Find("USER INTERFACE").GetComponent(typeof(nwGUI)) as nwGUI;
 		nwAwardUI award = guiScript.galaxyWinStuff[(int)currentTheme].GetComponentsInChildren(typeof(nwAwardUI), true)[0] as nwAwardUI;

@@ -180,6 +180,9 @@ public class JobTests
 		Assert.True(Play.Find("DPAD").activeSelf);
 		Assert.True(Play.Find("music").activeSelf);
 		Assert.Null(GameObject.Find("introScene"));
+		Play.CollectRequiredStars();
+		Assert.Equal(2, PlayerPrefs.GetInt("LVL_S_00_stars"));
+		Assert.Equal("2/6", Play.Text("progress"));
 	}
 
 	[Fact]

@@ -379,4 +379,18 @@ public class LevelFlowRules
 		Assert.Null(GameObject.Find("PAUSE"));
 		Assert.True(Time.time > paused + 0.9f);
 	}
+
+	[Theory]
+	[InlineData(1, 1f)]
+	[InlineData(0, 0f)]
+	public void The_timer_counts_whole_seconds_and_shows_only_when_switched_on(int showTimer, float alpha)
+	{
+		Play.Fresh();
+		PlayerPrefs.SetInt("SHOWTIMER", showTimer);
+		Play.Level("LVL_K_01");
+		Host.Run(2f);
+		UILabel timer = Play.Get<UILabel>("timer");
+		Assert.Equal("2", timer.text);
+		Assert.Equal(alpha, timer.alpha);
+	}
 }
