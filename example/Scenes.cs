@@ -129,7 +129,7 @@ public static class Scenes
 		menu.galaxyLockedTextTween.duration = 3f;
 		menu.galaxyLockedAnimTween = Tween<TweenPosition>(Obj("lockShake", root));
 		menu.ambientColor = new Color(0.4f, 0.4f, 0.5f);
-		menu.giveAwardsAt = new int[] { 30, 45, 60 };
+		menu.giveAwardsAt = new int[] { 3, 5, 6 };
 		GameObject transition = Obj("transition", root);
 		Add<UITexture>(transition);
 		menu.transition = Add<transitionFX>(transition);
@@ -341,6 +341,7 @@ public static class Scenes
 		LVL_SELECT select = Add<LVL_SELECT>(Obj("LVL_SELECT"));
 		select.fadeToBlack = Add<UIPanel>(Obj("levelFade", select.gameObject));
 		Add<goToMAIN_MENU>(Obj("MENU_BTN", gui.gameObject)).menuActionType = goToMAIN_MENU.actionType.LEVEL_SELECTION;
+		Add<goToMAIN_MENU>(Obj("GALAXIES_BTN", gui.gameObject)).menuActionType = goToMAIN_MENU.actionType.GALAXY_SELECTION;
 		Add<nwEndScreenRate>(Obj("RATE_BTN", gui.gameObject));
 		BuildHelpers(gui, character);
 		if (intro) {

@@ -51,7 +51,7 @@ public class JobTests
 		Assert.Equal(Galaxy.GALAXY_STATE.LOCKED, Play.Galaxy(1).galaxyState);
 		Assert.Equal(Galaxy.GALAXY_STATE.LOCKED, Play.Galaxy(4).galaxyState);
 		Assert.Equal("LOCKED", Play.Text("High Grounds"));
-		Assert.Equal(45, PlayerPrefs.GetInt("award1"));
+		Assert.Equal(5, PlayerPrefs.GetInt("award1"));
 		Assert.Equal(string.Join(",", Scenes.levelStrings), PlayerPrefs.GetString("all_levels"));
 		Assert.Equal(MENU.MENUSTATE.MAIN, Play.Menu.menuState);
 		Assert.True(Play.Find("GALAXY_SELECTION").activeSelf);
@@ -247,9 +247,12 @@ public class JobTests
 		Assert.Equal("THANK YOU!", Play.Get<nwBuyPopup>("BuyPopup").textLabel.text);
 		Play.Fresh();
 		Play.Level("LVL_K_01");
+		List<string> logs = new List<string>();
+		Application.logMessageReceived += (text, stack, type) => logs.Add(text);
 		Play.Send("RATE_BTN", "rate");
 		Assert.Equal(10, PlayerPrefs.GetInt("rate"));
 		Assert.Equal(1, UniRate.Instance.eventCount);
+		Assert.Equal(new[] { "Rated", "user has rated" }, logs);
 	}
 
 	[Fact]
@@ -275,7 +278,7 @@ public class JobTests
 		Assert.Equal("English,Deutsch", string.Join(",", mode.items));
 		List<string> logs = new List<string>();
 		Application.logMessageReceived += (text, stack, type) => logs.Add(text);
-		mode.value = "Deutsch";
+		Play.Tap("gameMode");
 		Assert.Equal(new[] { "Deutsch" }, logs);
 		Play.Tap("DELETE_PREFS");
 		Assert.False(PlayerPrefs.HasKey("LIVES_MODE"));

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIPopupList: holds items and value; a changed value runs onChange
-// (while enabled) with current set to this list.
+// (while enabled) with current set to this list. A click picks the next item (wrapping), standing
+// in for the player's choice from the opened list.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,11 @@ public class UIPopupList : MonoBehaviour
 	string mValue;
 
 	static UIPopupList() { Host.Resetting += () => current = null; }
+
+	void OnClick()
+	{
+		if (items.Count > 0) value = items[(items.IndexOf(mValue) + 1) % items.Count];
+	}
 
 	public string value
 	{

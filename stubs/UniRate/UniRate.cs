@@ -1,4 +1,5 @@
-// Stand-in for the UniRate plugin: counts logged events and holds the rate-attempt listeners.
+// Stand-in for the UniRate plugin: counts logged events; an event that may prompt prompts the
+// player, and the prompt is answered as rated on the next frame, when OnUserAttemptToRate is raised.
 public class UniRate
 {
 	public delegate void OnUserAttemptToRateDelegate();
@@ -9,5 +10,9 @@ public class UniRate
 	public static UniRate Instance { get { return instance ?? (instance = new UniRate()); } }
 	static UniRate() { UnityEngine.Host.Resetting += () => instance = null; }
 
-	public void LogEvent(bool canPromptForRating) { eventCount++; }
+	public void LogEvent(bool canPromptForRating)
+	{
+		eventCount++;
+		if (canPromptForRating) UnityEngine.Host.After(0f, () => { if (OnUserAttemptToRate != null) OnUserAttemptToRate(); });
+	}
 }
