@@ -38,10 +38,11 @@ public class nwMAIN : MonoBehaviour
 		charScript.inFinish = true;
 
 		string level = Application.loadedLevelName;
-		PlayerPrefs.SetInt(level + "_stars", Mathf.Max(PlayerPrefs.GetInt(level + "_stars", 0), starsCollected));
+		int best = Mathf.Max(PlayerPrefs.GetInt(level + "_stars", 0), starsCollected);
+		PlayerPrefs.SetInt(level + "_stars", best);
 		// MENU.LOAD_LEVEL plays the level S_00 as the scene lvl1_start; the menu reads the level's key.
 		if (level == "lvl1_start") {
-			PlayerPrefs.SetInt("LVL_S_00_stars", PlayerPrefs.GetInt(level + "_stars"));
+			PlayerPrefs.SetInt("LVL_S_00_stars", best);
 		}
 
 		nwGUI guiScript = GameObject.Find("USER INTERFACE").GetComponent(typeof(nwGUI)) as nwGUI;
