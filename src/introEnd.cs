@@ -77,7 +77,7 @@ public class introEnd : MonoBehaviour
             {
                 activating = true;
 
-                StartCoroutine(fadeRoutine());
+                StartCoroutine("fadeRoutine");
 
                 Invoke("activateScene", 3f);
             }

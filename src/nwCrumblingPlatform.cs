@@ -193,7 +193,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		// Flips each time a fall starts, so other code can see that a new crumble began.
 		crumbleState = !crumbleState;
 		StopCoroutine ( "fall" );
-		StartCoroutine( fall() );
+		StartCoroutine( "fall" );
 	}
 	private	Vector3 colDist2;
 	/// <summary>

@@ -345,6 +345,19 @@ public class CrumblingPlatformRules
 		Assert.Null(GameObject.Find("fragments(Clone)"));
 		Assert.False(Play.Get<nwCharacter>("CHARACTER_SYSTEM").cantMove);
 	}
+
+	[Fact]
+	public void Stepped_on_again_before_the_fall_it_falls_apart_once()
+	{
+		StepOn();
+		Host.SetMouse(100f, 100f);
+		Play.Tap("DPAD");
+		Host.Run(0.3f);
+		Host.SetMouse(220f, 220f);
+		Play.Tap("DPAD");
+		Host.Run(3f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(Transform)), t => t.name == "fragments(Clone)");
+	}
 }
 
 public class LevelFlowRules
@@ -361,6 +374,18 @@ public class LevelFlowRules
 		Host.SetMouse(220f, 220f);
 		Play.Tap("DPAD");
 		Assert.Equal(new Vector3(1f, 0.5f, 0f), Play.Find("CHARACTER_SYSTEM").transform.position);
+	}
+
+	[Fact]
+	public void Skipping_after_the_fade_began_hands_over_only_once()
+	{
+		Play.Fresh();
+		Play.Level("lvl1_start", "Hello World", "lvl1_start&LVL_K_01");
+		Host.Run(2f);
+		Play.Send("intro", "skipIntro");
+		float handedOver = Time.timeSinceLevelLoad + 1.1f;
+		Host.Run(10f);
+		Assert.InRange(Play.Get<nwGUI>("USER INTERFACE").timeSubtract, handedOver - 0.05f, handedOver + 0.05f);
 	}
 
 	[Fact]
