@@ -156,7 +156,7 @@ public class MENU : MonoBehaviour
 			return true;
 		} else {
 			Chartboost.showRewardedVideo(CBLocation.Default);
-			return true;
+			return false;
 		}
 	}
 
@@ -446,7 +446,9 @@ public class MENU : MonoBehaviour
 	private void OnDisable()
 	{
 		try {
+			Chartboost.didCacheRewardedVideo -= new Action<CBLocation>(this.cbVideoReady);
 			Chartboost.didCompleteRewardedVideo -= new Action<CBLocation, int>(this.cbCloseA);
+			Chartboost.didDisplayRewardedVideo -= new Action<CBLocation>(this.cbDispVid);
 			VungleAndroidManager.onAdEndEvent -= new Action(this.cbCloseV);
 		} catch {
 		}
@@ -1111,9 +1113,11 @@ public class MENU : MonoBehaviour
 			if (this.menuState == MENU.MENUSTATE.MAIN) {
 				if (Time.time - this.backPressTime < 3f) {
 					this.quitInt++;
+				} else {
+					this.quitInt = 0;
 				}
 				this.backPressTime = Time.time;
-				if (this.quitInt < 2) {
+				if (this.quitInt < 1) {
 					this.galaxyLockedLabel.text = "Press BACK again to quit the game";
 					this.galaxyLockedTextTween.Reset();
 					this.galaxyLockedTextTween.enabled = true;

@@ -25,7 +25,7 @@ public class lineSmoother : MonoBehaviour
 
             for (int i = 0; i <= (densityFactor * 3); i++)
             {
-                LR.SetPosition(indexTO + 1, Vector3.Lerp(prev, pos, (i + 0.1f) / (densityFactor * 3)));
+                LR.SetPosition(indexTO, Vector3.Lerp(prev, pos, (i + 0.1f) / (densityFactor * 3)));
                 indexTO++;
             }
 

@@ -150,6 +150,8 @@ public class nadw : MonoBehaviour
             else
                 smallimg = false;
         }
+        else
+            smallimg = false;
 
         if (jso["t1"] == null || jso["t2"] == null)
             yield break;

@@ -119,9 +119,9 @@ public class nwAdManager : MonoBehaviour
 		if (www.isDone && string.IsNullOrEmpty(www.error))
 		{
 			string response = www.text;
-			// Only a reply of exactly five characters is stored; any other length keeps the
-			// previous adString.
-			if (response.Length == 5)
+			// Only a reply of exactly five digits is stored; any other reply keeps the previous
+			// adString.
+			if (System.Text.RegularExpressions.Regex.IsMatch(response, "^[0-9]{5}$"))
 			{
 				PlayerPrefs.SetString("adString", www.text);
 			}

@@ -22,13 +22,13 @@ public class nwDpad : MonoBehaviour {
 	}
 	private int _activeArrow;
 	/// <summary>
-	/// Only one arrow is lit at a time. Setting the same value again does nothing.
+	/// Only one arrow is lit at a time. Setting the same value again does nothing while it is lit.
 	/// </summary>
 	private	int	activeArrow {
 		get {
 			return _activeArrow;
 		} set {
-			if ( _activeArrow == value ) return;
+			if ( _activeArrow == value && arrows[value].color == Color.white ) return;
 			for ( int i = 0 ; i < 4 ; i++ ) {
 				arrows[_activeArrow].color = disabledColor;
 			}

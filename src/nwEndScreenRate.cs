@@ -11,7 +11,8 @@ public class nwEndScreenRate : MonoBehaviour
 		
 		try {
 			UniRate.Instance.LogEvent(true);
-			// Subscribes again on every call. If UniRate throws, the rated path runs at once.
+			// Subscribes once however often it is called. If UniRate throws, the rated path runs at once.
+			UniRate.Instance.OnUserAttemptToRate -=new UniRate.OnUserAttemptToRateDelegate(rated);
 			UniRate.Instance.OnUserAttemptToRate +=new UniRate.OnUserAttemptToRateDelegate(rated);
 		} catch {
 			rated ();

@@ -7,7 +7,7 @@ public class nwEveryPlay : MonoBehaviour {
 	public static nwEveryPlay _instance;
 	void Awake () {
 		if ( _instance != null )
-			Destroy( _instance );
+			Destroy( _instance.gameObject );
 		_instance = this;
 		DontDestroyOnLoad( gameObject );
 	}

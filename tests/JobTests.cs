@@ -75,12 +75,12 @@ public class JobTests
 		Assert.True(Play.Find("BG").activeSelf);
 		Play.Send("MENU", "popChar");
 		Assert.Equal("popIn", Play.Get<Animation>("popChar").playing);
-		for (int i = 0; i < 3; i++) {
-			Assert.False(Application.quitRequested);
-			Host.PressKey(KeyCode.Escape);
-			Host.Frame();
-			Assert.Equal("Press BACK again to quit the game", Play.Text("galaxyLockedLabel"));
-		}
+		Host.PressKey(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal("Press BACK again to quit the game", Play.Text("galaxyLockedLabel"));
+		Assert.False(Application.quitRequested);
+		Host.PressKey(KeyCode.Escape);
+		Host.Frame();
 		Assert.True(Application.quitRequested);
 	}
 
