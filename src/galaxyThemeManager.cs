@@ -11,7 +11,7 @@ public class galaxyThemeManager : MonoBehaviour
     nwMAIN mainScript;
 
     [System.NonSerialized]
-    public int GTI = 1;
+    public int themeIndex = 1;
     Material globalMaterial;
 
     /// <summary>
@@ -20,11 +20,11 @@ public class galaxyThemeManager : MonoBehaviour
     void Start()
     {
         mainScript = GameObject.Find("_MAIN SCRIPT").GetComponent(typeof( nwMAIN)) as nwMAIN;
-        GTI = (int)mainScript.currentTheme;
+        themeIndex = (int)mainScript.currentTheme;
         
         LEVEL = GameObject.Find("LEVEL MAIN");
 
-        RenderSettings.ambientLight = themes[GTI].ambientLight;
+        RenderSettings.ambientLight = themes[themeIndex].ambientLight;
 
         if (Application.loadedLevelName == "LVL_J_00")
             RenderSettings.ambientLight = new Color(0.3372549f, 0.41960785f, 0.654902f);
@@ -32,20 +32,20 @@ public class galaxyThemeManager : MonoBehaviour
         guiScript = GameObject.Find("USER INTERFACE").GetComponent(typeof(nwGUI)) as nwGUI;
         charScript = GameObject.Find("CHARACTER_SYSTEM").GetComponent(typeof(nwCharacter)) as nwCharacter;
 
-        guiScript.galaxyWinStuff[GTI].SetActive(true);
+        guiScript.galaxyWinStuff[themeIndex].SetActive(true);
 
-        guiScript.rotationHighlighter.uniColor = themes[GTI].arrowColor;
-        guiScript.rotationHighlighter.activeColor = themes[GTI].arrowColorHighlight;
+        guiScript.rotationHighlighter.uniColor = themes[themeIndex].arrowColor;
+        guiScript.rotationHighlighter.activeColor = themes[themeIndex].arrowColorHighlight;
         guiScript.rotationHighlighter.initColors();
 
-        guiScript.ingameTimer.color = themes[GTI].timerColor;
+        guiScript.ingameTimer.color = themes[themeIndex].timerColor;
         guiScript.ingameTimer.alpha = 0f;
 
-        charScript.characterBodyMaterial = themes[GTI].characterBody;
-        charScript.characterFaceMaterial = themes[GTI].characterFace;
-        mainScript.charMaterials = new Material[] { themes[GTI].characterBody, themes[GTI].characterFace };
+        charScript.characterBodyMaterial = themes[themeIndex].characterBody;
+        charScript.characterFaceMaterial = themes[themeIndex].characterFace;
+        mainScript.charMaterials = new Material[] { themes[themeIndex].characterBody, themes[themeIndex].characterFace };
 
-        globalMaterial = themes[GTI].levelMaterial;
+        globalMaterial = themes[themeIndex].levelMaterial;
         for (int i = 0; i < LEVEL.transform.childCount; i++)
             recursiveFix(LEVEL.transform.GetChild(i));
 
@@ -53,34 +53,34 @@ public class galaxyThemeManager : MonoBehaviour
 
         if (!Application.loadedLevelName.ToLower().Contains("debug")) goName = Application.loadedLevelName.Replace("c", string.Empty);
 
-        Transform interchange = null;
+        Transform levelObject = null;
 
-        if (GameObject.Find(goName) != null) interchange = GameObject.Find(goName).transform;
-        if (interchange != null)
+        if (GameObject.Find(goName) != null) levelObject = GameObject.Find(goName).transform;
+        if (levelObject != null)
         {
-            MeshFilter intInterchange = interchange.GetComponent(typeof(MeshFilter)) as MeshFilter;
-            if (intInterchange != null)
+            MeshFilter levelMesh = levelObject.GetComponent(typeof(MeshFilter)) as MeshFilter;
+            if (levelMesh != null)
             {
-                if (interchange.gameObject.GetComponent(typeof(MeshCollider)) == null)
+                if (levelObject.gameObject.GetComponent(typeof(MeshCollider)) == null)
                 {
-                    MeshCollider interchangeCol = interchange.gameObject.AddComponent(typeof(MeshCollider)) as MeshCollider;
-                    interchangeCol.sharedMesh = intInterchange.mesh;
+                    MeshCollider levelCollider = levelObject.gameObject.AddComponent(typeof(MeshCollider)) as MeshCollider;
+                    levelCollider.sharedMesh = levelMesh.mesh;
                 }
             }
             
-            Renderer intRend = interchange.GetComponent(typeof(Renderer)) as Renderer;
+            Renderer levelRenderer = levelObject.GetComponent(typeof(Renderer)) as Renderer;
 
-            if (intRend != null)
+            if (levelRenderer != null)
             {
-                Texture aom = Resources.Load("AO/" + Application.loadedLevelName + "Ambient_Occlusion") as Texture;
-                intRend.material = themes[GTI].levelMaterial;
+                Texture aoMap = Resources.Load("AO/" + Application.loadedLevelName + "Ambient_Occlusion") as Texture;
+                levelRenderer.material = themes[themeIndex].levelMaterial;
 
-                if (aom != null)
-                    intRend.material.SetTexture("_AO", aom);
+                if (aoMap != null)
+                    levelRenderer.material.SetTexture("_AO", aoMap);
             }
         }
 
-        mainScript.LEVEL_MATERIAL = themes[GTI].levelMaterial;
+        mainScript.LEVEL_MATERIAL = themes[themeIndex].levelMaterial;
         mainScript.LEVEL_MATERIAL.SetFloat("_Alpha", 0f);
 
         guiScript = null;
@@ -89,11 +89,11 @@ public class galaxyThemeManager : MonoBehaviour
         Destroy(this);
     }
 
-    void recursiveFix(Transform TT)
+    void recursiveFix(Transform parent)
     {
-        for (int i = 0; i < TT.childCount; i++)
+        for (int i = 0; i < parent.childCount; i++)
         {
-            Transform child = TT.GetChild(i);
+            Transform child = parent.GetChild(i);
             if (child.childCount > 0)
                 recursiveFix(child);
 

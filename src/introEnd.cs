@@ -14,10 +14,10 @@ public class introEnd : MonoBehaviour
     public Transform triggerObj;
 
     private bool activating = false;
-    private float nAdd;
-    private float xAdd;
-    private float nAlpha = 0f;
-    private float xAlpha = 0f;
+    private float fadeSpeed;
+    private float gameFadeSpeed;
+    private float fadeAlpha = 0f;
+    private float gameAlpha = 0f;
 
     public GameObject buttonNext;
 
@@ -60,8 +60,8 @@ public class introEnd : MonoBehaviour
         {
             skip = false;
             activating = true;
-            nAlpha = 0f;
-            nAdd = 2f;
+            fadeAlpha = 0f;
+            fadeSpeed = 2f;
 
             StopCoroutine("fadeRoutine");
 
@@ -84,11 +84,11 @@ public class introEnd : MonoBehaviour
         }
         else
         {
-            nAlpha = Mathf.Clamp01(nAlpha + nAdd * Time.deltaTime);
-            blackFadePanel.alpha = nAlpha;
+            fadeAlpha = Mathf.Clamp01(fadeAlpha + fadeSpeed * Time.deltaTime);
+            blackFadePanel.alpha = fadeAlpha;
 
-            xAlpha = Mathf.Clamp01(xAlpha + xAdd * Time.deltaTime);
-            gamePanel.alpha = xAlpha;
+            gameAlpha = Mathf.Clamp01(gameAlpha + gameFadeSpeed * Time.deltaTime);
+            gamePanel.alpha = gameAlpha;
         }
 	}
 
@@ -102,7 +102,7 @@ public class introEnd : MonoBehaviour
     IEnumerator end_intro()
     {
         yield return new WaitForSeconds(1f);
-        nAdd = 0f;
+        fadeSpeed = 0f;
 
         introCam.tag = string.Empty;
         introCam.enabled = false;
@@ -121,12 +121,12 @@ public class introEnd : MonoBehaviour
         guiScript.timeSubtract = Time.timeSinceLevelLoad;
 
         yield return new WaitForSeconds(0.1f);
-        nAdd = -2f;
+        fadeSpeed = -2f;
 
         yield return new WaitForSeconds(0.5f);
         music.SetActive(true);
 
-        xAdd = 1f;
+        gameFadeSpeed = 1f;
 
         yield return null;
     }

@@ -12,7 +12,7 @@ public class introScript : MonoBehaviour
 
     public AnimationCurve scaleCurve;
 
-    Vector3 xScale = Vector3.zero;
+    Vector3 charScale = Vector3.zero;
 
     IEnumerator Start()
     {
@@ -43,7 +43,7 @@ public class introScript : MonoBehaviour
     
     void Update()
     {
-        xScale.x = xScale.y = xScale.z = scaleCurve.Evaluate(Mathf.Clamp01(Time.timeSinceLevelLoad - 2.25f));
-        charRoot.transform.localScale = xScale;
+        charScale.x = charScale.y = charScale.z = scaleCurve.Evaluate(Mathf.Clamp01(Time.timeSinceLevelLoad - 2.25f));
+        charRoot.transform.localScale = charScale;
     }
 }

@@ -11,10 +11,10 @@ public class iphoneLight : MonoBehaviour
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            Light lightCOMP = (transform.GetChild(i).gameObject.GetComponent(typeof(Light)) as Light);
-            if (lightCOMP != null)
+            Light childLight = (transform.GetChild(i).gameObject.GetComponent(typeof(Light)) as Light);
+            if (childLight != null)
             {
-                lightCOMP.shadows = LightShadows.None;
+                childLight.shadows = LightShadows.None;
             }   
         }
 	}

@@ -4,19 +4,19 @@ using System.Collections;
 [RequireComponent(typeof(LineRenderer))]
 public class lineSmoother : MonoBehaviour
 {
-    private LineRenderer LR;
+    private LineRenderer line;
     public Vector3[] positions;
-    private Color A = new Color(000, 000, 255, 0); 
-    private Color B = new Color(000, 255, 255, 0);
+    private Color startColor = new Color(000, 000, 255, 0); 
+    private Color endColor = new Color(000, 255, 255, 0);
 
     float targetAlpha = 0.5f;
     float alphaSetTime;
 
 	void Start()
 	{
-        LR = (GetComponent(typeof(LineRenderer))) as LineRenderer;
+        line = (GetComponent(typeof(LineRenderer))) as LineRenderer;
 
-        int indexTO = 0;
+        int index = 0;
 
         Vector3 prev = positions[0];
         foreach (Vector3 pos in positions)
@@ -25,8 +25,8 @@ public class lineSmoother : MonoBehaviour
 
             for (int i = 0; i <= (densityFactor * 3); i++)
             {
-                LR.SetPosition(indexTO, Vector3.Lerp(prev, pos, (i + 0.1f) / (densityFactor * 3)));
-                indexTO++;
+                line.SetPosition(index, Vector3.Lerp(prev, pos, (i + 0.1f) / (densityFactor * 3)));
+                index++;
             }
 
             prev = pos;
@@ -35,11 +35,11 @@ public class lineSmoother : MonoBehaviour
 	
 	void OnEnable()
 	{
-        StartCoroutine(OnEnableNW());
+        StartCoroutine(fadeOut());
 
 	}
 
-    IEnumerator OnEnableNW()
+    IEnumerator fadeOut()
     {
         targetAlpha = 0.5f;
         yield return new WaitForSeconds(5f);
@@ -53,9 +53,9 @@ public class lineSmoother : MonoBehaviour
     {
         if (Time.time - alphaSetTime > -2f)
         {
-            A.a = Mathf.Lerp(A.a, targetAlpha, Time.deltaTime * 5f);
-            B.a = Mathf.Lerp(B.a, targetAlpha, Time.deltaTime * 5f);
-            LR.SetColors(A, B);
+            startColor.a = Mathf.Lerp(startColor.a, targetAlpha, Time.deltaTime * 5f);
+            endColor.a = Mathf.Lerp(endColor.a, targetAlpha, Time.deltaTime * 5f);
+            line.SetColors(startColor, endColor);
         }
 	}
 }

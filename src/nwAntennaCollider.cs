@@ -20,13 +20,13 @@ public class nwAntennaCollider : MonoBehaviour
 
 	private nwMAIN mainScript;
 
-	private float timeSet;
+	private float changeTime;
 
-	private float timeSetU;
+	private float releaseTime;
 
-	private RaycastHit RC;
+	private RaycastHit hit;
 
-	private float ang;
+	private float angle;
 
 	private bool doStuff;
 
@@ -42,7 +42,7 @@ public class nwAntennaCollider : MonoBehaviour
 	{
 		// Casts a 0.3 sphere upward from half a unit below the antenna root, up to 0.5 units, to
 		// detect something overhead.
-		if (Physics.SphereCast(antennaRoot.transform.position - Vector3.up / 2f, 0.3f, Vector3.up, out RC, 0.5f, defMask))
+		if (Physics.SphereCast(antennaRoot.transform.position - Vector3.up / 2f, 0.3f, Vector3.up, out hit, 0.5f, defMask))
 		{
 			// Times are reset only when the state changes, so calling every frame does not keep
 			// restarting the 3-second window.
@@ -50,7 +50,7 @@ public class nwAntennaCollider : MonoBehaviour
 			{
 				return;
 			}
-			ang = antennaRoot.transform.localEulerAngles.y;
+			angle = antennaRoot.transform.localEulerAngles.y;
 			isUnder = true;
 		}
 		else
@@ -60,9 +60,9 @@ public class nwAntennaCollider : MonoBehaviour
 				return;
 			}
 			isUnder = false;
-			timeSetU = Time.time;
+			releaseTime = Time.time;
 		}
-		timeSet = Time.time;
+		changeTime = Time.time;
 	}
 
 	private void LateUpdate()
@@ -73,21 +73,21 @@ public class nwAntennaCollider : MonoBehaviour
 		{
 			Object.Destroy(this);
 		}
-		else if (Time.time - timeSet < 3f)
+		else if (Time.time - changeTime < 3f)
 		{
 			if (isUnder)
 			{
 				// While blocked, the yaw is eased toward -70 degrees to fold the antenna down.
-				ang = Mathf.LerpAngle(ang, -70f, Time.deltaTime * 21f);
+				angle = Mathf.LerpAngle(angle, -70f, Time.deltaTime * 21f);
 			}
 			else
 			{
 				currentAngle = antennaRoot.transform.localEulerAngles;
 				// After release, the character's antennaAnim curve, scaled by 65 degrees, gives
 				// the rebound.
-				ang = Mathf.LerpAngle(ang, antennaRoot.transform.localEulerAngles.y + charScript.antennaAnim.Evaluate(Time.time - timeSetU) * 65f, Time.deltaTime * 25f);
+				angle = Mathf.LerpAngle(angle, antennaRoot.transform.localEulerAngles.y + charScript.antennaAnim.Evaluate(Time.time - releaseTime) * 65f, Time.deltaTime * 25f);
 			}
-			currentAngle.y = ang;
+			currentAngle.y = angle;
 			antennaRoot.transform.localEulerAngles = currentAngle;
 		}
 	}

@@ -6,12 +6,12 @@ using UnityEngine;
 [RequireComponent(typeof(CrashReporter))]
 public class nwCrashReporterStart : MonoBehaviour
 {
-	CrashReporter CR;
+	CrashReporter reporter;
 	void Start () {
-		CR = GetComponent( typeof(CrashReporter) ) as CrashReporter;
-		CR.CrashReportingEnabled = true;
+		reporter = GetComponent( typeof(CrashReporter) ) as CrashReporter;
+		reporter.CrashReportingEnabled = true;
 		// Marks the prompt as already shown, so reporting is turned on without asking the user.
-		CR.HasPromptedUserToEnableCrashReporting = true;
+		reporter.HasPromptedUserToEnableCrashReporting = true;
 	}
 	void Update () {
 	}

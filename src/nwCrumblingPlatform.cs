@@ -19,7 +19,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 	bool tronTheme;
 	Color tronFadeColor = Color.white;
 	bool _steppedOn;
-	Vector3 abc;
+	Vector3 sinkOffset;
 	public	GameObject	crumbleObj;
 	public	bool	crumbleState {
 		get {
@@ -40,13 +40,12 @@ public class nwCrumblingPlatform : MonoBehaviour {
 			tronFadeColor = Color.white;
 			if ( tronTheme ) crumbleObj.transform.GetChild( 0 ).gameObject.renderer.material.color = tronFadeColor;
 			if ( value ) {
-				abc = Vector3.zero;
-				abc = transform.InverseTransformDirection( Vector3.down / 30.0f );							
+				sinkOffset = transform.InverseTransformDirection( Vector3.down / 30.0f );							
 				nonFragmented.size = Vector3.one * 0.98f;
 	
 			} else {
 				nonFragmented.size = Vector3.one;
-				abc = Vector3.zero;
+				sinkOffset = Vector3.zero;
 			}
 			updateAnim = true;
 			_steppedOn = value;
@@ -68,13 +67,13 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		// If the player moves more than 0.75 units away on the ground plane before falling starts,
 		// the platform resets.
 		if ( steppedOn && collidedWith != null && falling == false ) {			//  ¿eby siê nie rozpada³a, jeœli siê koœci zderzenia oddal¹
-			A = collidedWith.transform.position;
-			B = transform.position;
+			feetPos = collidedWith.transform.position;
+			platformPos = transform.position;
 			
-			A.y = 0;
-			B.y = 0;
+			feetPos.y = 0;
+			platformPos.y = 0;
 
-			if ( Vector3.Distance ( A , B ) > 0.75f ) {
+			if ( Vector3.Distance ( feetPos , platformPos ) > 0.75f ) {
 				steppedOn = false;
 				
 				collider.enabled = true;
@@ -85,8 +84,8 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		{
 			// A frame-rate-scaled lerp; the stop check compares world y to a local offset, so
 			// updateAnim may stay true.
-			crumbleObj.transform.localPosition = Vector3.Lerp( crumbleObj.transform.localPosition , abc , Time.deltaTime * 20 );			
-			if( Mathf.Approximately( transform.position.y, abc.y ) )
+			crumbleObj.transform.localPosition = Vector3.Lerp( crumbleObj.transform.localPosition , sinkOffset , Time.deltaTime * 20 );			
+			if( Mathf.Approximately( transform.position.y, sinkOffset.y ) )
 			{
 				updateAnim = false;
 			}
@@ -111,7 +110,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 	}
 	private	float collisionTime;
 	private	Collider collidedWith;
-	int cStepID;
+	int lastStepID;
 	private	bool	delayedCol = false;
 	private	Collider	delayedCollider;
 	private	bool _jitter;
@@ -127,14 +126,14 @@ public class nwCrumblingPlatform : MonoBehaviour {
 				tronFadeColor = Color.white;
 				crumbleObj.transform.GetChild( 0 ).gameObject.renderer.material.color = tronFadeColor;
 			}
-			abc = Vector3.zero; 
+			sinkOffset = Vector3.zero; 
 			_jitter = value;
 		}
 	}
 	void Update () {
 		// Backup for a missed trigger: after a completed step, the platform falls if the
 		// character's feet are within 0.3 units horizontally and 0.6 units overall.
-		if ( charScript.stepID > cStepID && mainScript.beingRotated == false && charScript.isMoving == false ) {
+		if ( charScript.stepID > lastStepID && mainScript.beingRotated == false && charScript.isMoving == false ) {
 			Vector3 charPos = charScript.transform.position;
 			charPos = charPos - ( Vector3.up / 2 );
 			if ( Vector3.Distance( charPos , transform.position ) < .6f ) {
@@ -182,11 +181,11 @@ public class nwCrumblingPlatform : MonoBehaviour {
 	/// Runs once per character step. The same stepID never restarts the fall.
 	/// </summary>
 	void StartFalling () {
-		if ( charScript.stepID == cStepID )  // jeœli nie zmieni³o siê stepID to siê nie twórze
+		if ( charScript.stepID == lastStepID )  // jeœli nie zmieni³o siê stepID to siê nie twórze
 			return;
 
 		
-		cStepID = charScript.stepID;
+		lastStepID = charScript.stepID;
 		collisionTime = Time.time;
 		
 		steppedOn = true;
@@ -211,27 +210,23 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		bool nothingBelow = false;
 		falling = false;
 
-		Vector3 cp = charScript.transform.localPosition;
-		cp.x = transform.position.x;
-		cp.z = transform.position.z;
-
 		// The player's feet, half a unit below the transform, compared only on the XZ plane.
-		A = charScript.transform.position - ( Vector3.up / 2 );
+		feetPos = charScript.transform.position - ( Vector3.up / 2 );
 		
-		B = transform.position;
+		platformPos = transform.position;
 		
-		A.y = 0;
-		B.y = 0;
+		feetPos.y = 0;
+		platformPos.y = 0;
 		
 		yield return new WaitForSeconds( 1 * timeMult );
-		A = charScript.transform.position - ( Vector3.up / 2 );
+		feetPos = charScript.transform.position - ( Vector3.up / 2 );
 		
-		B = transform.position;
+		platformPos = transform.position;
 		
-		A.y = 0;
-		B.y = 0;
+		feetPos.y = 0;
+		platformPos.y = 0;
 		
-		if ( Vector3.Distance( A , B ) > 0.75f ) {
+		if ( Vector3.Distance( feetPos , platformPos ) > 0.75f ) {
 			jitter = false;
 			yield break;
 		}
@@ -239,22 +234,22 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		jitter = true;
 		yield return new WaitForSeconds( 1.5f * timeMult );
 		
-		A = charScript.transform.position - ( Vector3.up / 2 );
+		feetPos = charScript.transform.position - ( Vector3.up / 2 );
 		
-		B = transform.position;
+		platformPos = transform.position;
 		
-		A.y = 0;
-		B.y = 0;
+		feetPos.y = 0;
+		platformPos.y = 0;
 		while ( mainScript.isDragging || mainScript.beingRotated ) {
 			yield return new WaitForSeconds( 0.25f );
 		}
-		A = charScript.transform.position - ( Vector3.up / 2 );
+		feetPos = charScript.transform.position - ( Vector3.up / 2 );
 		
-		B = transform.position;
+		platformPos = transform.position;
 		
-		A.y = 0;
-		B.y = 0;
-		if ( Vector3.Distance( A , B ) > 0.75f ) {
+		feetPos.y = 0;
+		platformPos.y = 0;
+		if ( Vector3.Distance( feetPos , platformPos ) > 0.75f ) {
 			jitter = false;
 			yield break;
 		}
@@ -281,7 +276,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		
 		bool fallAnim = true;
 	
-		Ray lavaRay = new Ray();
+		Ray lavaRay;
 		
 		
 		
@@ -323,11 +318,12 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		yield return new WaitForSeconds( 0.5f * timeMult );
 		
 		if ( charScript != null ) {
-			// A's distance is the sample taken after the drag wait, not the current position.
+			// The feetPos to platformPos distance is the sample taken after the drag wait, not the
+			// current position.
 			if ( lavaBelow && lavaStepID == charScript.stepID )
 				StartCoroutine( charScript.crumbledIntoLava() );
 			else {
-				if ( nothingBelow && fallAnim && Vector3.Distance( A , B ) < 0.5f )
+				if ( nothingBelow && fallAnim && Vector3.Distance( feetPos , platformPos ) < 0.5f )
 				{
 					charScript.fallAnimPlaying = true;
 					charScript.cantMove = true;
@@ -379,6 +375,6 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		}
 	}
 	
-	private Vector3 A = Vector3.zero;
-	private Vector3 B = Vector3.zero;
+	private Vector3 feetPos = Vector3.zero;
+	private Vector3 platformPos = Vector3.zero;
 }

@@ -67,10 +67,10 @@ public class nwDpad : MonoBehaviour {
 			nwUI.arrowDown = false;
 			// On release, the last highlighted arrow pulses and its move runs. If Update never ran
 			// while pressed, that is arrow 0 or the previous arrow.
-			TweenScale script = arrows[activeArrow].GetComponent ( typeof ( TweenScale ) ) as TweenScale;
-			script.Reset ();
-			script.enabled = true;
-			script.Play ();
+			TweenScale tween = arrows[activeArrow].GetComponent ( typeof ( TweenScale ) ) as TweenScale;
+			tween.Reset ();
+			tween.enabled = true;
+			tween.Play ();
 			
 		
 			switch ( activeArrow ) {
