@@ -25,8 +25,7 @@ public class nadw : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("levels_played", 0) > 5 && Time.realtimeSinceStartup > 100f)
     	{
-            Coroutine abc = StartCoroutine(magic());
-            yield return abc;
+            yield return StartCoroutine(fetchAd());
 
             if (!initSuccess)
                 Destroy(this.gameObject);
@@ -37,22 +36,22 @@ public class nadw : MonoBehaviour
     	}       
     }
 
-    IEnumerator magic()
+    IEnumerator fetchAd()
     {
-        string addy = "http://promo-host.example/game/nwad.php?p=9jgk&v="
+        string url = "http://promo-host.example/game/nwad.php?p=9jgk&v="
             + PlayerPrefs.GetFloat("gameVer", 1f)
             + "&o=" + SystemInfo.operatingSystem.ToString()
             + "&res=" + Screen.width
             + "&e=" + PlayerPrefs.GetString("targetPlatform", string.Empty);
-        www = new WWW(addy);    
+        www = new WWW(url);    
         yield return www;
 
-        string w_data = string.Empty;
+        string data = string.Empty;
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             if (www.text.Length > 5)
             {
-                w_data = www.text;
+                data = www.text;
             }
             else
                 yield break;
@@ -71,14 +70,14 @@ public class nadw : MonoBehaviour
             }
         }
 
-        System.Collections.Generic.Dictionary<string, object> jso = MiniJSON.Json.Deserialize(w_data) as System.Collections.Generic.Dictionary<string, object>;
+        System.Collections.Generic.Dictionary<string, object> json = MiniJSON.Json.Deserialize(data) as System.Collections.Generic.Dictionary<string, object>;
 
-        if (jso == null || jso.Count < 4)
+        if (json == null || json.Count < 4)
             yield break;
 
         foreach (string key in keys)
         {
-            if (!jso.ContainsKey(key))
+            if (!json.ContainsKey(key))
             {
                 yield break;
             }
@@ -89,28 +88,28 @@ public class nadw : MonoBehaviour
 
         try
         {
-            if (int.Parse((string)jso["M"]) > (PlayerPrefs.GetInt("menu_session", 0) - 1))
+            if (int.Parse((string)json["M"]) > (PlayerPrefs.GetInt("menu_session", 0) - 1))
             {
                 yield break;
             }
 
-            if (int.Parse((string)jso["L"]) > (PlayerPrefs.GetInt("levels_played", 0) - 1))
+            if (int.Parse((string)json["L"]) > (PlayerPrefs.GetInt("levels_played", 0) - 1))
             {
                 yield break;
             }
 
-            app_url = "https://play.google.com/store/apps/details?id=" + (string)jso["g_id"];
-            string w_id = (string)jso["w_id"];
+            app_url = "https://play.google.com/store/apps/details?id=" + (string)json["g_id"];
+            string w_id = (string)json["w_id"];
             if (w_id.Length > 5)
             {
                 app_url = "http://www.promo-host.example/" + w_id;
             }
 
-            bCol.size = new Vector3(float.Parse((string)jso["cw"]), float.Parse((string)jso["ch"]), 1.0f);
-            bCol.center = new Vector3(-float.Parse((string)jso["cw"]) / 2, float.Parse((string)jso["ch"]) / 2, 0f);
-            sCol.radius = float.Parse((string)jso["cr"]);
+            bCol.size = new Vector3(float.Parse((string)json["cw"]), float.Parse((string)json["ch"]), 1.0f);
+            bCol.center = new Vector3(-float.Parse((string)json["cw"]) / 2, float.Parse((string)json["ch"]) / 2, 0f);
+            sCol.radius = float.Parse((string)json["cr"]);
 
-            endTween.delay = float.Parse((string)jso["t2"]);
+            endTween.delay = float.Parse((string)json["t2"]);
 
             Texture2D tex = new Texture2D(2, 2, TextureFormat.ARGB32, false);
             tex.wrapMode = TextureWrapMode.Clamp;
@@ -125,9 +124,9 @@ public class nadw : MonoBehaviour
             yield break;
         }
 
-        if (((string)jso["A"]).Length > 0)
+        if (((string)json["A"]).Length > 0)
         {
-            www = new WWW("http://www.promo-host.example/" + jso["A"].ToString() + ".png");
+            www = new WWW("http://www.promo-host.example/" + json["A"].ToString() + ".png");
             yield return www;
             if (www.error == null)
             {
@@ -139,9 +138,9 @@ public class nadw : MonoBehaviour
         else
             bigimage = false;
 
-        if (((string)jso["B"]).Length > 0)
+        if (((string)json["B"]).Length > 0)
         {
-            www = new WWW("http://www.promo-host.example/" + (string)jso["B"] + ".png");
+            www = new WWW("http://www.promo-host.example/" + (string)json["B"] + ".png");
             yield return www;
             if (www.error == null)
             {
@@ -153,12 +152,12 @@ public class nadw : MonoBehaviour
         else
             smallimg = false;
 
-        if (jso["t1"] == null || jso["t2"] == null)
+        if (json["t1"] == null || json["t2"] == null)
             yield break;
 
         if (bigimage)
         {
-            yield return new WaitForSeconds(float.Parse((string)jso["t1"]));
+            yield return new WaitForSeconds(float.Parse((string)json["t1"]));
 
             try
             {
@@ -174,7 +173,7 @@ public class nadw : MonoBehaviour
 
         if (smallimg)
         {
-            yield return new WaitForSeconds(float.Parse((string)jso["t2"]));
+            yield return new WaitForSeconds(float.Parse((string)json["t2"]));
 
             try
             {

@@ -38,9 +38,9 @@ public class nwAchievements : MonoBehaviour
         fadeTime = 4f;
         fadeSpeed = 1f;
 
-		Vector3 posil = posTweener.gameObject.transform.localPosition;
-		posil.y = 500;
-		posTweener.transform.localPosition = posil;
+		Vector3 position = posTweener.gameObject.transform.localPosition;
+		position.y = 500;
+		posTweener.transform.localPosition = position;
 
 		posTweener.gameObject.SetActive(false);
 		PS.gameObject.SetActive(false);
@@ -142,28 +142,28 @@ public class nwAchievements : MonoBehaviour
 
         aname = id;
 
-        string xAch = PlayerPrefs.GetString("achieved", string.Empty);
-        string[] allAch = xAch.Split(new char[] { ',' });
+        string stored = PlayerPrefs.GetString("achieved", string.Empty);
+        string[] allAch = stored.Split(new char[] { ',' });
 
         string res = string.Empty;
 
-        bool alrCont = false;
-        int xi = 0;
-        foreach (string xach in allAch)
+        bool alreadyAchieved = false;
+        int count = 0;
+        foreach (string entry in allAch)
         {
-            if (xach == aname)
-                alrCont = true;
+            if (entry == aname)
+                alreadyAchieved = true;
 
-            if (xi > 0)
+            if (count > 0)
                 res += ",";
 
-            res += xach.Trim();
+            res += entry.Trim();
 
-            xi++;
+            count++;
         }
 
 
-        if (!alrCont)
+        if (!alreadyAchieved)
         {
             if (res.Length > 3)
                 res += ",";
@@ -179,7 +179,7 @@ public class nwAchievements : MonoBehaviour
         try
         {
             if (Social.localUser.authenticated)
-                Social.ReportProgress(aname, (double)perc, callBack);
+                Social.ReportProgress(aname, perc, callBack);
         }
         catch
         {
@@ -189,29 +189,29 @@ public class nwAchievements : MonoBehaviour
 
     public void showAchievement(string achievementId, float progress = 100f)
     {
-        int _index = -1;
+        int index = -1;
         for (int i = 0; i < achievements.Length; i++)
         {
             if (achievements[i].name == achievementId)
             {
-                _index = i;
+                index = i;
                 break;
             }
         }
 
-        if (_index < 0)
+        if (index < 0)
             return;
 
         if (progress < 100f)
             return;
 
-        bool bot = false; 
+        bool failed = false; 
 		try
 		{
-            title.text = achievements[_index].full_name;
-            desc.text = achievements[_index].description;
+            title.text = achievements[index].full_name;
+            desc.text = achievements[index].description;
 			
-			image.mainTexture = Resources.Load("ach/" + achievements[_index].name) as Texture;
+			image.mainTexture = Resources.Load("ach/" + achievements[index].name) as Texture;
 			
 			posTweener.gameObject.SetActive(true);
 			posTweener.Reset();
@@ -222,10 +222,10 @@ public class nwAchievements : MonoBehaviour
 		}
 		catch
 		{
-            bot = true;
+            failed = true;
 		}
 
-		if (!bot)
+		if (!failed)
 		{
 			StartCoroutine(achievementProcedure());
 		}

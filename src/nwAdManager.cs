@@ -68,7 +68,7 @@ public class nwAdManager : MonoBehaviour
 			// (interval 3, start 5).
 			try
 			{
-				initStuff(true);
+				applyAdString(true);
 			}
 			catch
 			{
@@ -89,7 +89,7 @@ public class nwAdManager : MonoBehaviour
 		}
 	}
 
-	private void initStuff(bool fullinit = true)
+	private void applyAdString(bool fullinit = true)
 	{
 		// adString is five digits: [0] adStart, [1] adInterval, [3] contentAvailable, [4] adPref;
 		// [2] is not read. "55505" gives start 5, interval 5, content 0, pref 5.
@@ -111,10 +111,8 @@ public class nwAdManager : MonoBehaviour
 
 	private IEnumerator checkOnline()
 	{
-		string addy = "http://eltalio.example/TP2.php";
-		string baseUrl = addy;
-		addy = baseUrl + "?o=" + PlayerPrefs.GetString("targetPlatform", string.Empty) + "&v=" + PlayerPrefs.GetFloat("gameVer", 1f).ToString();
-		WWW www = new WWW(addy);
+		string url = "http://eltalio.example/TP2.php?o=" + PlayerPrefs.GetString("targetPlatform", string.Empty) + "&v=" + PlayerPrefs.GetFloat("gameVer", 1f).ToString();
+		WWW www = new WWW(url);
 		yield return www;
 		if (www.isDone && string.IsNullOrEmpty(www.error))
 		{
@@ -132,7 +130,7 @@ public class nwAdManager : MonoBehaviour
 		}
 		// Runs even after a failed request, so adManagerReady is always set once the request
 		// finishes.
-		initStuff(true);
+		applyAdString(true);
 		adManagerReady = true;
 	}
 }

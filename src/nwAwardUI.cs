@@ -44,7 +44,7 @@ public class nwAwardUI : MonoBehaviour
 
 	private string[] praiseHeader = new string[3] { "Nice work!", "Impressive!", "Amazing!" };
 
-	private Color xcolor;
+	private Color blinkColor;
 
 	private static Action<bool> ga;
 
@@ -67,13 +67,12 @@ public class nwAwardUI : MonoBehaviour
 			Camera camera = cameraObject.GetComponent(typeof(Camera)) as Camera;
 			if (camera != null)
 			{
-				UIAnchor[] anchorList = anchors;
-				foreach (UIAnchor uIAnchor in anchorList)
+				foreach (UIAnchor anchor in anchors)
 				{
-					uIAnchor.uiCamera = camera;
-					if (uIAnchor.GetComponent(typeof(UIStretch)) != null)
+					anchor.uiCamera = camera;
+					if (anchor.GetComponent(typeof(UIStretch)) != null)
 					{
-						(uIAnchor.GetComponent(typeof(UIStretch)) as UIStretch).uiCamera = camera;
+						(anchor.GetComponent(typeof(UIStretch)) as UIStretch).uiCamera = camera;
 					}
 				}
 			}
@@ -106,32 +105,31 @@ public class nwAwardUI : MonoBehaviour
 		{
 			character.material.mainTexture = characterTextures[0];
 		}
-		xcolor.a = 1f;
+		blinkColor.a = 1f;
 		string history = PlayerPrefs.GetString("galaxy_history", string.Empty);
 		// Every '&'-separated entry counts as a galaxy with up to 3 stars; an empty history still
 		// gives one entry, so maxStars is at least 3.
 		string[] galaxies = history.Split('&');
 		int galaxyCount = 0;
 		int totalStars = 0;
-		string[] entries = galaxies;
-		foreach (string entry in entries)
+		foreach (string entry in galaxies)
 		{
 			galaxyCount++;
 			int stars = PlayerPrefs.GetInt(entry.Trim() + "_stars");
 			totalStars += stars;
 		}
 		int maxStars = galaxies.Length * 3;
-		for (int j = 0; j < progressBars.Length; j++)
+		for (int i = 0; i < progressBars.Length; i++)
 		{
 			// Bar width scales stars to 600 pixels; 9 of 12 stars gives 450.
-			progressBars[j].width = (int)((float)totalStars / (float)maxStars * 600f);
+			progressBars[i].width = (int)((float)totalStars / maxStars * 600f);
 			progressLabel.text = totalStars + "/" + maxStars;
 		}
 		int awardLevel = -1;
-		for (int k = 0; k < cupTextures.Length; k++)
+		for (int i = 0; i < cupTextures.Length; i++)
 		{
 			// A missing threshold defaults to 100, which usually keeps that cup unearned.
-			int threshold = PlayerPrefs.GetInt("award" + k, 100);
+			int threshold = PlayerPrefs.GetInt("award" + i, 100);
 			if (totalStars >= threshold)
 			{
 				awardLevel++;
@@ -139,17 +137,17 @@ public class nwAwardUI : MonoBehaviour
 		}
 		// Clamped to 0..2 because the award, header and praise arrays hold three entries.
 		awardLevel = Mathf.Clamp(awardLevel, 0, 2);
-		for (int l = 0; l < cupTextures.Length; l++)
+		for (int i = 0; i < cupTextures.Length; i++)
 		{
-			Vector3 localPosition = cupTextures[l].transform.localPosition;
+			Vector3 localPosition = cupTextures[i].transform.localPosition;
 			// Cups sit along a 480-unit track at their threshold (default 30, 45, 60) nudged by
-			// (l-1)*5.
-			localPosition.x = (float)(PlayerPrefs.GetInt("award" + l, 30 + l * 15) + (l - 1) * 5) * (480f / (float)maxStars);
-			cupTextures[l].transform.localPosition = localPosition;
+			// (i-1)*5.
+			localPosition.x = (PlayerPrefs.GetInt("award" + i, 30 + i * 15) + (i - 1) * 5) * (480f / maxStars);
+			cupTextures[i].transform.localPosition = localPosition;
 		}
-		for (int m = 0; m < bigCups.Length; m++)
+		for (int i = 0; i < bigCups.Length; i++)
 		{
-			bigCups[m].mainTexture = awards[awardLevel];
+			bigCups[i].mainTexture = awards[awardLevel];
 		}
 		// galaxyCompleted is set only by galaxyFinished; if that comes after Start, the
 		// non-completed branch has already run.
@@ -168,7 +166,7 @@ public class nwAwardUI : MonoBehaviour
 				achievementId = "mverse";
 			}
 			// Achievement progress is 0, 30 or 60 by award level.
-			float progress = (float)awardLevel * 30f;
+			float progress = awardLevel * 30f;
 			// Social errors are swallowed so the award screen still shows.
 			try
 			{
@@ -199,10 +197,10 @@ public class nwAwardUI : MonoBehaviour
 		for (int i = 0; i < blinkingStuff.Length; i++)
 		{
 			// Pulses grey brightness between 0 and 1 at 5 radians per second.
-			xcolor.r = (Mathf.Sin(Time.time * 5f) + 1f) / 2f;
-			xcolor.b = xcolor.r;
-			xcolor.g = xcolor.r;
-			blinkingStuff[i].color = xcolor;
+			blinkColor.r = (Mathf.Sin(Time.time * 5f) + 1f) / 2f;
+			blinkColor.b = blinkColor.r;
+			blinkColor.g = blinkColor.r;
+			blinkingStuff[i].color = blinkColor;
 		}
 	}
 }

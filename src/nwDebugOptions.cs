@@ -21,10 +21,10 @@ public class nwDebugOptions : MonoBehaviour {
 			Transform child = livesGroup.transform.GetChild( i );
 			Debug.Log( child.name );
 			UIToggle toggleScript = child.GetComponent( typeof( UIToggle ) ) as UIToggle;
-			nwDbugToggle fromA = child.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
+			nwDbugToggle debugToggle = child.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
 			// Only the first child whose xname matches the saved mode is checked. An unset mode
 			// reads as an empty string.
-			if ( fromA.xname == livesMode ) {
+			if ( debugToggle.xname == livesMode ) {
 				toggleScript.value = true;
 				// The "LIVES" mode hides the empty-star group for the rest of the init.
 				if ( livesMode == "LIVES" ) {
@@ -40,28 +40,28 @@ public class nwDebugOptions : MonoBehaviour {
 			Transform child = emptyStarGroup.transform.GetChild( i );
 			Debug.Log( child.name );
 			UIToggle toggleScript = child.GetComponent( typeof( UIToggle ) ) as UIToggle;
-			nwDbugToggle fromA = child.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
-			Debug.Log( emptyStar + " vs " + fromA.xname );
-			if ( fromA.xname == emptyStar ) {
+			nwDbugToggle debugToggle = child.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
+			Debug.Log( emptyStar + " vs " + debugToggle.xname );
+			if ( debugToggle.xname == emptyStar ) {
 				toggleScript.value = true;
 				break;
 			}
 		}
 		foreach ( GameObject obj in toggleObjs ) {
 			UIToggle toggleScript = obj.GetComponent( typeof( UIToggle ) ) as UIToggle;
-			nwDbugToggle fromA = obj.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
+			nwDbugToggle debugToggle = obj.GetComponent( typeof( nwDbugToggle ) ) as nwDbugToggle;
 			// -1 means the key was never saved. HIDESTARUI defaults to on, and every other key
 			// defaults to off.
-			int currentSetting = PlayerPrefs.GetInt( fromA.xname , -1 );
-			if ( currentSetting == -1 && fromA.xname == "HIDESTARUI" )
+			int currentSetting = PlayerPrefs.GetInt( debugToggle.xname , -1 );
+			if ( currentSetting == -1 && debugToggle.xname == "HIDESTARUI" )
 				currentSetting = 1;
-			toggleScript.value = currentSetting == 1 ? true : false;
+			toggleScript.value = currentSetting == 1;
 		} 
 		if ( !hideEmptyStar )
 			emptyStarGroup.SetActive( true );
 	}
 	public	void saveCheckBox ( string name , bool val ) {
-		PlayerPrefs.SetInt( name , val == true ? 1 : 0 );
+		PlayerPrefs.SetInt( name , val ? 1 : 0 );
 		Debug.Log( "Saving " + name + "=" + val );
 	}
 	public	void saveCheckBox ( string name , string val ) {
