@@ -49,8 +49,6 @@ public class GAMEMANAGER : MonoBehaviour
             cbEventsBound = true;
             Chartboost.cacheInterstitial(CBLocation.GameScreen);
         }
-
-        return;
     }
 
     void ISLoaded()
@@ -124,7 +122,7 @@ public class GAMEMANAGER : MonoBehaviour
 
 		try
 		{
-			if(((Component)mainCam.transform.parent).gameObject != null ) { UnityEngine.Object.Destroy( ((Component)mainCam.transform.parent   ).gameObject );  }
+			if(mainCam.transform.parent.gameObject != null ) { UnityEngine.Object.Destroy( mainCam.transform.parent.gameObject );  }
 			if(mainScript.levelContainer != null ) { UnityEngine.Object.Destroy( mainScript.levelContainer  );  }
 			if(mainScript.gameObject != null ) { UnityEngine.Object.Destroy( mainScript.gameObject  );  }
 			if(charScript.gameObject != null ) { UnityEngine.Object.Destroy(charScript.gameObject  );  }
@@ -149,7 +147,7 @@ public class GAMEMANAGER : MonoBehaviour
 
 
 
-    #region SCENE CHANGE FUCNTIONS
+    #region SCENE CHANGE FUNCTIONS
 
     /// <summary>
     /// Works out level_to_load and destroys the old scene. It must run before startNextLevel or
@@ -167,10 +165,10 @@ public class GAMEMANAGER : MonoBehaviour
         PlayerPrefs.SetString("previousLevel", Application.loadedLevelName);
 
         //work out what level to load
-        String gh = PlayerPrefs.GetString("galaxy_history", string.Empty);
+        String history = PlayerPrefs.GetString("galaxy_history", string.Empty);
         // galaxy_history is an '&'-separated list of level names; the next level is the entry
         // after the current one. Example: "A&B&C" played from B loads C, played from C loads MAIN.
-        string[] portions = gh.Split('&');
+        string[] portions = history.Split('&');
         string previewLimit = level_to_load;
         level_to_load = null;
 
@@ -206,7 +204,7 @@ public class GAMEMANAGER : MonoBehaviour
 
             // On a completed galaxy the final galaxy depends on pay model: with paymodel 1 and at
             // most 5 content units it is earth, otherwise tr0n; finishing it goes to gameEnd.
-            if (PlayerPrefs.GetInt("paymodel", 0) == 1 && PlayerPrefs.GetInt("contentAvailable", 0) <= 5)
+            if (PlayerPrefs.GetInt("paymodel", 0) == (int)gameINFO.paymentModel.FREEMIUM && PlayerPrefs.GetInt("contentAvailable", 0) <= 5)
             {
                 if (PlayerPrefs.GetString("currentGalaxy", string.Empty).Replace(" ", "_").ToLower() == "earth")
                 { level_to_load = "gameEnd"; }
@@ -274,7 +272,7 @@ bool skipCB =false;
     // adPref sets how often the video path wins over Chartboost: r1 = adPref+1, and xr rounds a
     // random 0..ratio. With the default 5, ratio is 1.2, so xr is 1 a bit over half the time.
     int freq = PlayerPrefs.GetInt("adPref", 5);
-    float r1 = (float)(freq + 1);
+    float r1 = freq + 1;
     float ratio = r1 / 5.0f;
     int xr = Mathf.RoundToInt(UnityEngine.Random.Range(0.0f, 1.0f) * ratio);
     // Clamp the ends: adPref 0 or below never picks video first, adPref 8 or above always does
@@ -357,8 +355,8 @@ bool skipCB =false;
         //handle first galaxy quit business
         if (PlayerPrefs.GetInt("all_bought", 0) != 123 && PlayerPrefs.GetInt("contentAvailable", 0) <= 5)
         {
-            String gh = PlayerPrefs.GetString("galaxy_history", string.Empty);
-            string[] portions = gh.Split('&');
+            String history = PlayerPrefs.GetString("galaxy_history", string.Empty);
+            string[] portions = history.Split('&');
 
             if (PlayerPrefs.GetString("currentGalaxy", string.Empty).Replace(" ", "_").ToLower() == "tr0n")
             {

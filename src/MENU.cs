@@ -87,7 +87,7 @@ public class MENU : MonoBehaviour
 	private bool loadingLevel;
 	[System.NonSerialized]
 	public string levelToLoad = string.Empty;
-	private AsyncOperation asynx;
+	private AsyncOperation asyncLoad;
 	public nwGetMoreGames getMoreGames;
 	private int quitInt;
 	private float backPressTime;
@@ -123,9 +123,8 @@ public class MENU : MonoBehaviour
 		timeSS = Time.realtimeSinceStartup;
 		bool show_unity = true;
 
-		float cbAvailRatio = 0.5f;
-		string savd = PlayerPrefs.GetString("adString", "55505");
-		float cbPerc = float.Parse(savd[2].ToString());
+		string adString = PlayerPrefs.GetString("adString", "55505");
+		float cbPerc = float.Parse(adString[2].ToString());
 		cbPerc = (cbPerc + 1f) / 10f;
 		bool cbHasVid = Chartboost.hasRewardedVideo(CBLocation.Default);
 
@@ -182,7 +181,7 @@ public class MENU : MonoBehaviour
 		PlayerPrefs.SetInt(unlockGalaxyString, 1);
 		cScreen = 0;
 		Galaxy.currentGalaxy = galaxyManager.galaxies[galaxyID];
-		springX.target = new Vector3((float)(-800 * galaxyID), 0f, 0f);
+		springX.target = new Vector3(-800 * galaxyID, 0f, 0f);
 		springX.enabled = true;
 		Debug.Log("time after video: " + Time.realtimeSinceStartup);
 		unlockTexts[unlockTextId].text = "[00ff00]ALL LEVELS UNLOCKED!";
@@ -400,18 +399,8 @@ public class MENU : MonoBehaviour
 			return;
 		}
 
-		Debug.Log(string.Concat(new string[]
-		{
-			"galaxyUnlockAvailable? cb: ",
-			Chartboost.hasRewardedVideo(CBLocation.Default).ToString(),
-			"(",
-			nwAdManager.cbVidReady.ToString(),
-			") | v: ",
-			VungleAndroid.isVideoAvailable().ToString(),
-			"(",
-			nwAdManager.vungleVidReady.ToString(),
-			")"
-		}));
+		Debug.Log("galaxyUnlockAvailable? cb: " + Chartboost.hasRewardedVideo(CBLocation.Default) + "(" + nwAdManager.cbVidReady
+			+ ") | v: " + VungleAndroid.isVideoAvailable() + "(" + nwAdManager.vungleVidReady + ")");
 		Debug.Log("galaxyUnlockAvailable2? uni: " + Advertisement.isReady("rewardedVideoZone"));
 
 
@@ -456,7 +445,7 @@ public class MENU : MonoBehaviour
 
 	private void debugThing()
 	{
-		springX.target = new Vector3((float)(-(float)UnityEngine.Random.Range(0, 5) * 800), 0f, 0f);
+		springX.target = new Vector3(-UnityEngine.Random.Range(0, 5) * 800, 0f, 0f);
 		springX.enabled = true;
 	}
 
@@ -466,9 +455,9 @@ public class MENU : MonoBehaviour
 		this.checkIfVungleVidAvailable();
 		if (nwAnalytics.Instance == null) {
 			GameObject newObj = new GameObject();
-			nwAnalytics componenet = (newObj.AddComponent(typeof(nwAnalytics)) as nwAnalytics);
+			nwAnalytics component = newObj.AddComponent(typeof(nwAnalytics)) as nwAnalytics;
 			newObj.name = "nwAnalytics";
-			nwAnalytics.Instance = componenet;
+			nwAnalytics.Instance = component;
 		}
 
 		springX = DRAG.GetComponent(typeof(SpringPanel)) as SpringPanel;
@@ -609,10 +598,10 @@ public class MENU : MonoBehaviour
 		}
 		Vector3 position = this.LEVEL_SELECTION.transform.localPosition;
 
-		position.y += (float)Screen.height * this.warpDistance;
+		position.y += Screen.height * this.warpDistance;
 		this.LEVEL_SELECTION.transform.localPosition = position;
 		position = this.OPTIONS.transform.localPosition;
-		position.y += (float)Screen.height * this.warpDistance * 2f;
+		position.y += Screen.height * this.warpDistance * 2f;
 		this.OPTIONS.transform.localPosition = position;
 		this.LEVEL_SELECTION.SetActive(false);
 		if (intScreen != 0) {
@@ -624,11 +613,11 @@ public class MENU : MonoBehaviour
 			this.SHOW_GALAXIES();
 			return;
 		} else if (intScreen == 2) {
-			string @string = PlayerPrefs.GetString("currentGalaxy", "Hello World");
+			string galaxyName = PlayerPrefs.GetString("currentGalaxy", "Hello World");
 			Galaxy[] galaxies = this.galaxyManager.galaxies;
 			for (int j = 0; j < galaxies.Length; j++) {
 				Galaxy galaxy = galaxies[j];
-				if (galaxy.galaxyName == @string) {
+				if (galaxy.galaxyName == galaxyName) {
 					Galaxy.currentGalaxy = galaxy;
 					if (galaxy.galaxyState == Galaxy.GALAXY_STATE.STORE_ITEM) {
 						this.SHOW_GALAXIES();
@@ -645,9 +634,9 @@ public class MENU : MonoBehaviour
 		this.GALAXY_SELECTION.SetActive(true);
 		this.playGalaxyAnimation();
 		string text = string.Empty;
-		GalaxyLevels[] galaxies2 = this.levelSelector.Galaxies;
-		for (int i = 0; i < galaxies2.Length; i++) {
-			GalaxyLevels galaxyLevels = galaxies2[i];
+		GalaxyLevels[] galaxyLevelsList = this.levelSelector.Galaxies;
+		for (int i = 0; i < galaxyLevelsList.Length; i++) {
+			GalaxyLevels galaxyLevels = galaxyLevelsList[i];
 			if (galaxyLevels.LEVEL_STRING.Length > 5) {
 				text = text + galaxyLevels.LEVEL_STRING + ",";
 			}
@@ -805,9 +794,9 @@ public class MENU : MonoBehaviour
 		GalaxyLevels galaxyLevels = null;
 		GalaxyLevels[] galaxies = this.levelSelector.Galaxies;
 		for (int i = 0; i < galaxies.Length; i++) {
-			GalaxyLevels galaxyLevels2 = galaxies[i];
-			if (galaxyLevels2.GalaxyName.ToLower() == Galaxy.currentGalaxy.galaxyName.ToLower()) {
-				galaxyLevels = galaxyLevels2;
+			GalaxyLevels entry = galaxies[i];
+			if (entry.GalaxyName.ToLower() == Galaxy.currentGalaxy.galaxyName.ToLower()) {
+				galaxyLevels = entry;
 				break;
 			}
 		}
@@ -847,88 +836,67 @@ public class MENU : MonoBehaviour
 
 	private int getStarCount(Galaxy g)
 	{
-		int num = 0;
-		int num2 = 0;
+		int stars = 0;
 		GalaxyLevels galaxyLevels = null;
 		GalaxyLevels[] galaxies = this.levelSelector.Galaxies;
 		for (int i = 0; i < galaxies.Length; i++) {
-			GalaxyLevels galaxyLevels2 = galaxies[i];
-			if (galaxyLevels2.GalaxyName == g.galaxyName) {
-				galaxyLevels = galaxyLevels2;
+			GalaxyLevels entry = galaxies[i];
+			if (entry.GalaxyName == g.galaxyName) {
+				galaxyLevels = entry;
 			}
 		}
 		if (galaxyLevels == null) {
 			return -1;
 		}
-		string[] array = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(new char[]
-		{
-			','
-		});
-		if (array.Length > 1) {
-			string[] array2 = array;
-			for (int j = 0; j < array2.Length; j++) {
-				string str = array2[j];
-				num2++;
-				int @int = PlayerPrefs.GetInt("LVL_" + str.Trim() + "_stars", 0);
-				num += @int;
+		string[] levels = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(',');
+		if (levels.Length > 1) {
+			for (int j = 0; j < levels.Length; j++) {
+				string str = levels[j];
+				stars += PlayerPrefs.GetInt("LVL_" + str.Trim() + "_stars", 0);
 			}
 		}
-		return num;
+		return stars;
 	}
 
 	private int getTotalStarCount()
 	{
-		int num = 0;
-		int num2 = 0;
+		int stars = 0;
 		Galaxy galaxy = this.galaxyManager.galaxies[0];
 		for (int i = 0; i < 5; i++) {
 			galaxy = this.galaxyManager.galaxies[i];
 			GalaxyLevels galaxyLevels = null;
 			GalaxyLevels[] galaxies = this.levelSelector.Galaxies;
 			for (int j = 0; j < galaxies.Length; j++) {
-				GalaxyLevels galaxyLevels2 = galaxies[j];
-				if (galaxyLevels2.GalaxyName == galaxy.galaxyName) {
-					galaxyLevels = galaxyLevels2;
+				GalaxyLevels entry = galaxies[j];
+				if (entry.GalaxyName == galaxy.galaxyName) {
+					galaxyLevels = entry;
 				}
 			}
-			string[] array = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(new char[]
-				{
-					','
-				});
-			if (array.Length > 1) {
-				string[] array2 = array;
-				for (int k = 0; k < array2.Length; k++) {
-					string str = array2[k];
-					num2++;
-					int @int = PlayerPrefs.GetInt("LVL_" + str.Trim() + "_stars", 0);
-					num += @int;
+			string[] levels = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(',');
+			if (levels.Length > 1) {
+				for (int k = 0; k < levels.Length; k++) {
+					string str = levels[k];
+					stars += PlayerPrefs.GetInt("LVL_" + str.Trim() + "_stars", 0);
 				}
 			}
 		}
-		return num;
+		return stars;
 	}
 
 	private void emulateStars(Galaxy g)
 	{
-		int num = 0;
-		int num2 = 0;
 		GalaxyLevels galaxyLevels = null;
 		GalaxyLevels[] galaxies = this.levelSelector.Galaxies;
 		for (int i = 0; i < galaxies.Length; i++) {
-			GalaxyLevels galaxyLevels2 = galaxies[i];
-			if (galaxyLevels2.GalaxyName == g.galaxyName) {
-				galaxyLevels = galaxyLevels2;
+			GalaxyLevels entry = galaxies[i];
+			if (entry.GalaxyName == g.galaxyName) {
+				galaxyLevels = entry;
 			}
 		}
-		string[] array = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(new char[]
-		{
-			','
-		});
-		if (array.Length > 1) {
-			string[] array2 = array;
-			for (int j = 0; j < array2.Length; j++) {
-				string str = array2[j];
-				num2++;
+		string[] levels = galaxyLevels.LEVEL_STRING.Replace(" ", string.Empty).Split(',');
+		if (levels.Length > 1) {
+			for (int j = 0; j < levels.Length; j++) {
+				string str = levels[j];
 				PlayerPrefs.SetInt("LVL_" + str.Trim() + "_stars", UnityEngine.Random.Range(2, 3));
 			}
 		}
@@ -940,7 +908,7 @@ public class MENU : MonoBehaviour
 		this.levelSelector.galaxyTitle.text = Galaxy.currentGalaxy.galaxyName;
 		this.levelSelector_galaxyName = Galaxy.currentGalaxy.galaxyName;
 		this.posTweener.from.y = this.posTweener.to.y;
-		this.posTweener.to.y = (float)Screen.height * this.warpDistance;
+		this.posTweener.to.y = Screen.height * this.warpDistance;
 		this.transition.gameObject.SetActive(true);
 		this.transition.Start();
 		this.firstFly = false;
@@ -987,7 +955,7 @@ public class MENU : MonoBehaviour
 		this.LOADING.SetActive(false);
 		this.OPTIONS.SetActive(true);
 		this.posTweener.from.y = this.posTweener.to.y;
-		this.posTweener.to.y = (float)Screen.height * this.warpDistance * 2f;
+		this.posTweener.to.y = Screen.height * this.warpDistance * 2f;
 		this.transition.gameObject.SetActive(true);
 		this.transition.Start();
 		this.posTweener.enabled = true;
@@ -1095,15 +1063,15 @@ public class MENU : MonoBehaviour
 	private IEnumerator LOAD_ROUTINE()
 	{
 		this.loadingLevel = true;
-		this.asynx = Application.LoadLevelAsync(this.levelToLoad);
-		this.asynx.allowSceneActivation = false;
+		this.asyncLoad = Application.LoadLevelAsync(this.levelToLoad);
+		this.asyncLoad.allowSceneActivation = false;
 		this.fadeToBlack.gameObject.SetActive(true);
 		this.fadeToBlack.enabled = true;
 		this.fadeToBlack.Reset();
 		yield return new WaitForSeconds(1f);
 		this.loadingLevel = false;
-		this.asynx.allowSceneActivation = true;
-		yield return this.asynx;
+		this.asyncLoad.allowSceneActivation = true;
+		yield return this.asyncLoad;
 		yield break;
 	}
 
@@ -1142,7 +1110,7 @@ public class MENU : MonoBehaviour
 
 	public void START_GAME()
 	{
-		this.asynx.allowSceneActivation = true;
+		this.asyncLoad.allowSceneActivation = true;
 	}
 
 	private void popupChar()

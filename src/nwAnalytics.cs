@@ -107,7 +107,7 @@ public class nwAnalytics : MonoBehaviour
 		// iOS chooses the tracking id by paymodel; every other platform uses the first id.
 		if (PlayerPrefs.GetString("targetPlatform", string.Empty) == "ios")
 		{
-			if (PlayerPrefs.GetInt("paymodel") == 1)
+			if (PlayerPrefs.GetInt("paymodel") == (int)gameINFO.paymentModel.FREEMIUM)
 			{
 				trackingId = "UA-00000000-6";
 			}
