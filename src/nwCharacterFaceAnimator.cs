@@ -6,7 +6,7 @@ using System.Collections;
 /// frame ranges over time.
 /// </summary>
 public class nwCharacterFaceAnimator : MonoBehaviour
-// Animacja twarzy na uk³adzie wsp. 2d (tile)
+// Animacja twarzy na układzie wsp. 2d (tile)
 {
 	public Material targetMaterial;
 	public int columns = 2;

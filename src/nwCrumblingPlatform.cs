@@ -5,12 +5,12 @@ using System.Collections;
 /// A platform that sinks when stepped on, shakes, falls apart and then respawns or is destroyed.
 /// </summary>
 public class nwCrumblingPlatform : MonoBehaviour {
-	// Animacja rozpadaj¹cej siê platformy
+	// Animacja rozpadającej się platformy
 	private bool		updateAnim;
 	public	bool		respawn = true;
 	public	float		timeMult = 1;
-	public	GameObject	fragmentedBlock;		//	Obiekt, który zawiera efekt rozpadniêcia siê
-	public	BoxCollider	nonFragmented;			//	Obiekt, który zawiera efekt nie rozpadniêcia siê
+	public	GameObject	fragmentedBlock;		//	Obiekt, który zawiera efekt rozpadnięcia się
+	public	BoxCollider	nonFragmented;			//	Obiekt, który zawiera efekt nie rozpadnięcia się
 	Vector3	initPos;	
 	public	ParticleSystem	smoke;
 	nwMAIN mainScript;
@@ -66,7 +66,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 		}
 		// If the player moves more than 0.75 units away on the ground plane before falling starts,
 		// the platform resets.
-		if ( steppedOn && collidedWith != null && falling == false ) {			//  ¿eby siê nie rozpada³a, jeœli siê koœci zderzenia oddal¹
+		if ( steppedOn && collidedWith != null && falling == false ) {			//  żeby się nie rozpadała, jeśli się kości zderzenia oddalą
 			feetPos = collidedWith.transform.position;
 			platformPos = transform.position;
 			
@@ -181,7 +181,7 @@ public class nwCrumblingPlatform : MonoBehaviour {
 	/// Runs once per character step. The same stepID never restarts the fall.
 	/// </summary>
 	void StartFalling () {
-		if ( charScript.stepID == lastStepID )  // jeœli nie zmieni³o siê stepID to siê nie twórze
+		if ( charScript.stepID == lastStepID )  // jeśli nie zmieniło się stepID to się nie twórze
 			return;
 
 		
