@@ -1,4 +1,4 @@
-// The rules, branches and error paths the jobs rest on, grouped by the part that holds them.
+// The rules, branches and error paths the game rests on, grouped by the part that holds them.
 using System;
 using System.Collections.Generic;
 using System.Linq;

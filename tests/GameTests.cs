@@ -1,10 +1,10 @@
-// One short test a job (../shared/DESIGN.md, "The jobs"), through the example's scenes.
+// One short test for each thing the game does, from its start, through the example's scenes.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
 	static readonly gameINFO.paymentModel premium = gameINFO.paymentModel.PREMIUM, freemium = gameINFO.paymentModel.FREEMIUM;
 
