@@ -216,7 +216,6 @@ public class MENU : MonoBehaviour
 			unlockTexts[0].text = "Unable to show video. Please try again later";
 			fadeToBlack.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public IEnumerator playVungleEA()
@@ -237,7 +236,6 @@ public class MENU : MonoBehaviour
 			unlockTexts[1].text = "unable to show video. Sorry";
 			fadeToBlack.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public IEnumerator playVungleTR()
@@ -258,7 +256,6 @@ public class MENU : MonoBehaviour
 			unlockTexts[3].text = "unable to show video. Sorry";
 			fadeToBlack.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public IEnumerator playVungleCO()
@@ -279,7 +276,6 @@ public class MENU : MonoBehaviour
 			unlockTexts[2].text = "unable to show video. Sorry";
 			fadeToBlack.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public void toggleBackButton()
@@ -1072,7 +1068,6 @@ public class MENU : MonoBehaviour
 		this.loadingLevel = false;
 		this.asyncLoad.allowSceneActivation = true;
 		yield return this.asyncLoad;
-		yield break;
 	}
 
 	private void Update()

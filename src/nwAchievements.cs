@@ -143,7 +143,7 @@ public class nwAchievements : MonoBehaviour
         aname = id;
 
         string stored = PlayerPrefs.GetString("achieved", string.Empty);
-        string[] allAch = stored.Split(new char[] { ',' });
+        string[] allAch = stored.Split(',');
 
         string res = string.Empty;
 
